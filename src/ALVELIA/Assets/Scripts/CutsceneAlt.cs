@@ -36,6 +36,7 @@ public class CutsceneAlt : MonoBehaviour {
 	}
 
 	void ChangeScene () {
+		SceneManager.LoadScene(nextScene);
 	}
 	
 }
