@@ -236,6 +236,7 @@ public class GameTests {
 		Assert.Null(GameObject.Find("Ground placeholder"));
 		Assert.Equal("Scenery", GameObject.Find("Ground").transform.parent.gameObject.name);
 		Assert.Contains("sound: intro 1", Heard(() => Object.FindObjectOfType<SFXMan>().JustPlay(Scenes.tracks[0])));
+		Assert.Contains("sound: the host is dead", Heard(() => Load("GameOverHost")));
 		Load("Title");
 		Frames(450);
 		Assert.InRange(GameObject.Find("Music").GetComponent<AudioSource>().time, .9f, 1.1f);
