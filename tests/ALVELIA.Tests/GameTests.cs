@@ -52,6 +52,8 @@ public class GameTests {
 
 	static TrackMan Music () { return Object.FindObjectOfType<TrackMan>(); }
 
+	static Transform Parasite () { return GameObject.FindGameObjectsWithTag("Parasite")[0].transform; }
+
 	static float Scale (string name) { return GameObject.Find(name).transform.localScale.x; }
 
 	[Fact]
@@ -144,7 +146,7 @@ public class GameTests {
 	[Fact]
 	public void TheParasiteMovesHoleToHoleThroughItsMoveClip () {
 		Game game = ToGame();
-		Transform parasite = GameObject.FindGameObjectsWithTag("Parasite")[0].transform;
+		Transform parasite = Parasite();
 		Func<int> hole = () => game.currentLevel.parasiteHoles.FindIndex(h => h.x == parasite.position.x);
 		Frames(1, "right");
 		Assert.Equal(0, hole());
@@ -168,7 +170,7 @@ public class GameTests {
 		Game game = ToGame();
 		TrackMan music = Music();
 		music.loop = 1;
-		Vector3 parasite = GameObject.FindGameObjectsWithTag("Parasite")[0].transform.position;
+		Vector3 parasite = Parasite().position;
 		Aliment food = (Object.Instantiate(game.alimentGO, parasite + new Vector3(0f, 1f), Quaternion.identity) as GameObject).GetComponent<Aliment>();
 		int value = food.values[food.index] * 2;
 		Frames(1);
@@ -187,7 +189,7 @@ public class GameTests {
 			Game game = ToGame();
 			Music().loop = 1;
 			Music().score = side * (game.maxScore - 1);
-			Vector3 parasite = GameObject.FindGameObjectsWithTag("Parasite")[0].transform.position;
+			Vector3 parasite = Parasite().position;
 			Object.Instantiate(game.alimentGO, side > 0 ? parasite + new Vector3(0f, .3f) : new Vector3(-parasite.x, -1.6f), Quaternion.identity);
 			Frames(3);
 			Assert.Equal(side > 0 ? "GameOverHost" : "GameOverParasite", Host.Scene);
