@@ -1,4 +1,4 @@
-// One test a job: each loads play's scenes and runs the real scripts frame by frame, pressing keys as play does.
+// Each test loads play's scenes and runs the real scripts frame by frame, pressing keys as play does.
 using System;
 using System.IO;
 using System.Linq;
